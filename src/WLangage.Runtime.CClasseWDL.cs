@@ -1,0 +1,138 @@
+using System;
+using System.Reflection;
+using System.Runtime.InteropServices;
+
+namespace WLangage.Runtime
+{
+	public partial class CClasseWDL
+	{
+		static CClasseWDL()
+		{
+			// Runs CheckInit once, before any static member of this class is used or any instance
+			// is created.
+			CModuleInit.CheckInit();
+		}
+
+		private long m_pClassInstance;
+
+		private int m_nContext;
+
+		public CClasseWDL()
+		{
+			this.m_nContext = 0;
+		}
+
+		/// <summary>
+		/// Reads the machine's current error text and passes it to awy. Used after a machine call
+		/// reports failure.
+		/// </summary>
+		public unsafe static void xThrowVMError()
+		{
+			char* value = Module1.btc(Module1.gpclAccesVM);
+			Module1.awy(value);
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public static bool bInitDone()
+		{
+			bool result = false;
+			return result;
+		}
+
+		public static void InitVM(string psVM, string psWDL, int nFlags, int nLanguage)
+		{
+			nInitVM(psVM, psWDL, nFlags, nLanguage, null);
+		}
+
+		/// <summary>
+		/// Returns the result of whichever start routine is chosen.
+		/// </summary>
+		public static int nInitVM(string psVM, string psWDL, int nFlags, int nLanguage, string psWDP)
+		{
+            int result;
+
+            // A non-null project path starts the machine with nRunWDL. Null uses nInitWDL, which
+            // is the path InitVM always takes.
+            if (psWDP != null)
+            {
+                result = CClasseWDL.nRunWDL(psVM, psWDL, nFlags, nLanguage, psWDP);
+            }
+            else
+            {
+                result = CClasseWDL.nInitWDL(psVM, psWDL, nFlags, nLanguage);
+            }
+
+			return result;
+		}
+
+		unsafe public static void TermVM()
+		{
+			Module1.btv(Module1.gpclAccesVM);
+		}
+
+        unsafe public static void PrepareAppel()
+		{
+            Module1.btu(Module1.gpclAccesVM);
+		}
+
+        unsafe public static void TermineAppel()
+		{
+			Module1.btu(Module1.gpclAccesVM);
+		}
+
+		public void AlloueInstance(string psClasse)
+		{
+			AlloueInstance(0, psClasse);
+		}
+
+		public long nGetInstance()
+		{
+			// Returns the stored instance handle as a raw long.
+			long t = m_pClassInstance;
+			return t;
+		}
+
+        unsafe public static void AppelMethodeStatique(int nContext, ulong qwIdObjet, uint dwIdCode, int nOptions)
+		{
+			// A zero return from btm counts as failure and is raised through xThrowVMError.
+			if (0 == Module1.btm(Module1.gpclAccesVM, (uint)nContext, qwIdObjet, (UInt32)dwIdCode, nOptions))
+			{
+				CClasseWDL.xThrowVMError();
+			}
+		}
+
+		/// <summary>
+		/// The overloads without a context argument all pass context 0.
+		/// </summary>
+		public static void AppelMethodeStatique(ulong qwIdObjet, uint dwIdCode, int nOptions)
+		{
+			AppelMethodeStatique(0, qwIdObjet, dwIdCode, nOptions);
+		}
+
+		public static void GetMembreStatique(string sClasse, string sMembre)
+		{
+			GetMembreStatique(0, sClasse, sMembre);
+		}
+
+		public static void SetMembreStatique(string sClasse, string sMembre)
+		{
+			SetMembreStatique(0, sClasse, sMembre);
+		}
+
+		public static void GetVariableCollection(string sClasse, string sMembre)
+		{
+			GetVariableCollection(0, sClasse, sMembre);
+		}
+
+		public static void SetVariableCollection(string sClasse, string sMembre)
+		{
+			SetVariableCollection(0, sClasse, sMembre);
+		}
+
+		public void bxv()
+		{
+			GC.SuppressFinalize(this);
+			typeof(object).GetMethod("Finalize", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(this, null);
+		}
+	}
+}
