@@ -35,8 +35,18 @@ namespace WLangage.Runtime
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool bInitDone()
 		{
-			bool result = false;
+			bool result = Module1.btk(Module1.gpclAccesVM) != 0;
 			return result;
+		}
+
+		public static int nInitWDL(string psVM, string psWDL, int nFlags, int nLanguage)
+		{
+			return Module1.bti(Module1.gpclAccesVM, psVM, psWDL, nFlags, nLanguage, null);
+		}
+
+		public static int nRunWDL(string psVM, string psWDL, int nFlags, int nLanguage, string psWDP)
+		{
+			return Module1.bti(Module1.gpclAccesVM, psVM, psWDL, nFlags, nLanguage, psWDP);
 		}
 
 		public static void InitVM(string psVM, string psWDL, int nFlags, int nLanguage)
@@ -85,6 +95,16 @@ namespace WLangage.Runtime
 			AlloueInstance(0, psClasse);
 		}
 
+		public void AlloueInstance(int nContext, string psClasse)
+		{
+			this.m_nContext = nContext;
+			this.m_pClassInstance = Module1.bta(Module1.gpclAccesVM, (uint)nContext, psClasse);
+			if (0 == this.m_pClassInstance)
+			{
+				CClasseWDL.xThrowVMError();
+			}
+		}
+
 		public long nGetInstance()
 		{
 			// Returns the stored instance handle as a raw long.
@@ -109,9 +129,25 @@ namespace WLangage.Runtime
 			AppelMethodeStatique(0, qwIdObjet, dwIdCode, nOptions);
 		}
 
+		public static void GetMembreStatique(int nContext, string sClasse, string sMembre)
+		{
+			if (0 == Module1.btg(Module1.gpclAccesVM, (uint)nContext, sClasse, sMembre))
+			{
+				CClasseWDL.xThrowVMError();
+			}
+		}
+
 		public static void GetMembreStatique(string sClasse, string sMembre)
 		{
 			GetMembreStatique(0, sClasse, sMembre);
+		}
+
+		public static void SetMembreStatique(int nContext, string sClasse, string sMembre)
+		{
+			if (0 == Module1.bts(Module1.gpclAccesVM, (uint)nContext, sClasse, sMembre))
+			{
+				CClasseWDL.xThrowVMError();
+			}
 		}
 
 		public static void SetMembreStatique(string sClasse, string sMembre)
@@ -119,14 +155,39 @@ namespace WLangage.Runtime
 			SetMembreStatique(0, sClasse, sMembre);
 		}
 
+		public static void GetVariableCollection(int nContext, string sClasse, string sMembre)
+		{
+			if (0 == Module1.btx(Module1.gpclAccesVM, (uint)nContext, sClasse, sMembre))
+			{
+				CClasseWDL.xThrowVMError();
+			}
+		}
+
 		public static void GetVariableCollection(string sClasse, string sMembre)
 		{
 			GetVariableCollection(0, sClasse, sMembre);
 		}
 
+		public static void SetVariableCollection(int nContext, string sClasse, string sMembre)
+		{
+			if (0 == Module1.bty(Module1.gpclAccesVM, (uint)nContext, sClasse, sMembre))
+			{
+				CClasseWDL.xThrowVMError();
+			}
+		}
+
 		public static void SetVariableCollection(string sClasse, string sMembre)
 		{
 			SetVariableCollection(0, sClasse, sMembre);
+		}
+
+		~CClasseWDL()
+		{
+			if (this.m_pClassInstance != 0)
+			{
+				Module1.btf(Module1.gpclAccesVM, (uint)this.m_nContext, this.m_pClassInstance);
+				this.m_pClassInstance = 0;
+			}
 		}
 
 		public void bxv()
