@@ -59,18 +59,18 @@ namespace WLangage.Runtime
 		/// </summary>
 		public static int nInitVM(string psVM, string psWDL, int nFlags, int nLanguage, string psWDP)
 		{
-            int result;
+			int result;
 
-            // A non-null project path starts the machine with nRunWDL. Null uses nInitWDL, which
-            // is the path InitVM always takes.
-            if (psWDP != null)
-            {
-                result = CClasseWDL.nRunWDL(psVM, psWDL, nFlags, nLanguage, psWDP);
-            }
-            else
-            {
-                result = CClasseWDL.nInitWDL(psVM, psWDL, nFlags, nLanguage);
-            }
+			// A non-null project path starts the machine with nRunWDL. Null uses nInitWDL, which
+			// is the path InitVM always takes.
+			if (psWDP != null)
+			{
+				result = CClasseWDL.nRunWDL(psVM, psWDL, nFlags, nLanguage, psWDP);
+			}
+			else
+			{
+				result = CClasseWDL.nInitWDL(psVM, psWDL, nFlags, nLanguage);
+			}
 
 			return result;
 		}
@@ -80,12 +80,12 @@ namespace WLangage.Runtime
 			Module1.btv(Module1.gpclAccesVM);
 		}
 
-        unsafe public static void PrepareAppel()
+		unsafe public static void PrepareAppel()
 		{
-            Module1.btu(Module1.gpclAccesVM);
+			Module1.btu(Module1.gpclAccesVM);
 		}
 
-        unsafe public static void TermineAppel()
+		unsafe public static void TermineAppel()
 		{
 			Module1.btu(Module1.gpclAccesVM);
 		}
@@ -112,7 +112,7 @@ namespace WLangage.Runtime
 			return t;
 		}
 
-        unsafe public static void AppelMethodeStatique(int nContext, ulong qwIdObjet, uint dwIdCode, int nOptions)
+		unsafe public static void AppelMethodeStatique(int nContext, ulong qwIdObjet, uint dwIdCode, int nOptions)
 		{
 			// A zero return from btm counts as failure and is raised through xThrowVMError.
 			if (0 == Module1.btm(Module1.gpclAccesVM, (uint)nContext, qwIdObjet, (UInt32)dwIdCode, nOptions))
