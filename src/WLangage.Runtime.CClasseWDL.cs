@@ -28,15 +28,13 @@ namespace WLangage.Runtime
 		/// </summary>
 		public unsafe static void xThrowVMError()
 		{
-			char* value = Module1.btc(Module1.gpclAccesVM);
-			Module1.awy(value);
+			Module1.awy(Module1.btc(Module1.gpclAccesVM));
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public static bool bInitDone()
 		{
-			bool result = Module1.btk(Module1.gpclAccesVM) != 0;
-			return result;
+			return Module1.btk(Module1.gpclAccesVM) != 0;
 		}
 
 		public static int nInitWDL(string psVM, string psWDL, int nFlags, int nLanguage)
@@ -108,14 +106,13 @@ namespace WLangage.Runtime
 		public long nGetInstance()
 		{
 			// Returns the stored instance handle as a raw long.
-			long t = m_pClassInstance;
-			return t;
+			return this.m_pClassInstance;
 		}
 
 		unsafe public static void AppelMethodeStatique(int nContext, ulong qwIdObjet, uint dwIdCode, int nOptions)
 		{
 			// A zero return from btm counts as failure and is raised through xThrowVMError.
-			if (0 == Module1.btm(Module1.gpclAccesVM, (uint)nContext, qwIdObjet, (UInt32)dwIdCode, nOptions))
+			if (0 == Module1.btm(Module1.gpclAccesVM, (uint)nContext, qwIdObjet, dwIdCode, nOptions))
 			{
 				CClasseWDL.xThrowVMError();
 			}
